@@ -1,0 +1,9 @@
+public enum EnemyType
+{
+    Normal,
+    Large,
+    Small,
+    Spawner,
+    Boss,
+    Randomize
+}

@@ -1,0 +1,7 @@
+public enum FormulaPiece
+{
+    A,
+    B,
+    X,
+    Y
+}

@@ -1,0 +1,7 @@
+public enum PowerupType
+{
+    Health,
+    SpeedGun,
+    SpreadGun,
+    ShotGun
+}

@@ -1,0 +1,7 @@
+public enum WeaponType
+{
+    Normal,
+    SpeedGun,
+    SpreadGun,
+    Shotgun
+}

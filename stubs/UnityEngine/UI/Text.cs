@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: a HUD label.
+namespace UnityEngine.UI
+{
+    public class Text : Component
+    {
+        public string text;
+    }
+}
