@@ -30,10 +30,7 @@ public class GameTests
     public void QuitClearsTheArenaAndANewGameStartsClean()
     {
         Game.Start(2);
-        foreach (FormulaPiece piece in Ritual.EnvironmentController.NextRitual.Pieces)
-        {
-            Ritual.EnvironmentController.PerformRitualSequencePiece(piece);
-        }
+        CompleteRitual();
         Ritual.EnvironmentController.SpawnNewEnemy(EnemyType.Spawner, Vector3.zero);
         Game.Run(255);
         Assert.Equal("1", Game.Label(Ritual.EnvironmentData, "ritualsCompletedLabel"));
@@ -65,12 +62,17 @@ public class GameTests
         for (int i = 0; i < 10; i++)
         {
             RitualPlatform platform = Assert.Single(Game.HighlightedPlatforms());
-            foreach (FormulaPiece piece in Ritual.EnvironmentController.NextRitual.Pieces)
-            {
-                Ritual.EnvironmentController.PerformRitualSequencePiece(piece);
-            }
+            CompleteRitual();
             Assert.NotEqual(platform, Assert.Single(Game.HighlightedPlatforms()));
         }
         Assert.Equal(1.6f, Ritual.EnvironmentController.SpawnEnemyAlarm, 3);
+    }
+
+    private static void CompleteRitual()
+    {
+        foreach (FormulaPiece piece in Ritual.EnvironmentController.NextRitual.Pieces)
+        {
+            Ritual.EnvironmentController.PerformRitualSequencePiece(piece);
+        }
     }
 }

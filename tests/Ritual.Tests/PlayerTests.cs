@@ -36,19 +36,19 @@ public class PlayerTests
         Input.PressKey(KeyCode.Mouse0);
         Game.Run(1);
         Game.Near(Vector3.right, player.transform.forward);
-        Bullet bullet = Assert.Single(UnityEngine.Object.FindObjectsOfType<Bullet>());
+        Bullet bullet = Assert.Single(Game.Bullets());
         Game.Run(5);
         Game.Near(new Vector3(-5f, 0f, -5f), bullet.transform.position);
         Assert.Equal(Ritual.EnvironmentData.PlayerColors[0], Scene.Get<MeshRenderer>(bullet, "renderer").material.color);
         Game.Run(40);
-        Assert.Empty(UnityEngine.Object.FindObjectsOfType<Bullet>());
+        Assert.Empty(Game.Bullets());
 
         Game.Start(1, isKeyboard: false);
         Input.SetAxis("RightStickY1", -1f);
         Input.SetAxis("RightTrigger1", -1f);
         Game.Run(2);
         Game.Near(Vector3.forward, Game.Player(0).transform.forward);
-        Game.Near(new Vector3(-10f, 0f, -4f), Assert.Single(UnityEngine.Object.FindObjectsOfType<Bullet>()).transform.position);
+        Game.Near(new Vector3(-10f, 0f, -4f), Assert.Single(Game.Bullets()).transform.position);
     }
 
     [Fact]
