@@ -104,6 +104,10 @@ public class Enemy : MonoBehaviour
                 {
                     // Requires a living target; it is reassigned through UpdateTargetPlayer when
                     // that player dies.
+                    if (!this.targetPlayer.Alive)
+                    {
+                        this.UpdateTargetPlayer();
+                    }
                     this.transform.position += (this.targetPlayer.transform.position - this.transform.position).normalized * this.Speed;
                 }
 

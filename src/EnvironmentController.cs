@@ -127,7 +127,7 @@ public class EnvironmentController : MonoBehaviour
         this.spawnEnemyTimer = 0;
         this.playerInRitualPlatform = false;
 
-        // Must run after players exist, since it draws the performer from activePlayers.
+        // Must run after players exist, since it draws the performer from the living players.
         this.SetupNextRitual();
 
         this.gameInSession = true;
@@ -184,9 +184,8 @@ public class EnvironmentController : MonoBehaviour
     private void SetupNextRitual()
     {
         // Set next ritual performer, and update environment/player label accordingly
-        int nextPlayerIndex = Random.Range(0, this.activePlayers.Count);
-        this.nextRitualPerformer = this.activePlayers[nextPlayerIndex];
-        this.activePlayers[nextPlayerIndex].SetAsNextRitualPerformer();
+        this.nextRitualPerformer = this.NewPlayerTarget();
+        this.nextRitualPerformer.SetAsNextRitualPerformer();
 
         // Set next ritual platform
         List<RitualPlatform> possiblePlatforms = new List<RitualPlatform>(Ritual.EnvironmentData.RitualPlatforms);
@@ -223,8 +222,8 @@ public class EnvironmentController : MonoBehaviour
         }
         else
         {
-            // Only the killing enemy is retargeted; others still chasing the dead player keep
-            // their target.
+            // The killer is retargeted at once; others chasing the dead player retarget in their
+            // next FixedUpdate.
             killer.UpdateTargetPlayer();
         }
     }

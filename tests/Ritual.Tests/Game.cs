@@ -62,6 +62,14 @@ public static class Game
         return Object.FindObjectsOfType<Bullet>();
     }
 
+    public static void CompleteRitual()
+    {
+        foreach (FormulaPiece piece in Ritual.EnvironmentController.NextRitual.Pieces)
+        {
+            Ritual.EnvironmentController.PerformRitualSequencePiece(piece);
+        }
+    }
+
     // Holds the keys or the left stick toward the target until the player stands on it.
     public static void WalkTo(Player player, Vector3 target)
     {

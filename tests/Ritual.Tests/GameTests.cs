@@ -30,7 +30,7 @@ public class GameTests
     public void QuitClearsTheArenaAndANewGameStartsClean()
     {
         Game.Start(2);
-        CompleteRitual();
+        Game.CompleteRitual();
         Ritual.EnvironmentController.SpawnNewEnemy(EnemyType.Spawner, Vector3.zero);
         Game.Run(255);
         Assert.Equal("1", Game.Label(Ritual.EnvironmentData, "ritualsCompletedLabel"));
@@ -62,17 +62,9 @@ public class GameTests
         for (int i = 0; i < 10; i++)
         {
             RitualPlatform platform = Assert.Single(Game.HighlightedPlatforms());
-            CompleteRitual();
+            Game.CompleteRitual();
             Assert.NotEqual(platform, Assert.Single(Game.HighlightedPlatforms()));
         }
         Assert.Equal(1.6f, Ritual.EnvironmentController.SpawnEnemyAlarm, 3);
-    }
-
-    private static void CompleteRitual()
-    {
-        foreach (FormulaPiece piece in Ritual.EnvironmentController.NextRitual.Pieces)
-        {
-            Ritual.EnvironmentController.PerformRitualSequencePiece(piece);
-        }
     }
 }

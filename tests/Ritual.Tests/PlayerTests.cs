@@ -59,6 +59,8 @@ public class PlayerTests
         Player first = Game.Player(0);
         PlayerHUDPanel panel = Ritual.EnvironmentData.PlayerHUDPanels[0];
         MeshRenderer body = Scene.Get<MeshRenderer>(first, "playerMeshRenderer");
+        Enemy chaser = Ritual.EnvironmentController.SpawnNewEnemy(EnemyType.Normal, new Vector3(0f, 0f, 40f));
+        Scene.Set(chaser, "targetPlayer", first);
 
         Touch(first, EnemyType.Normal);
         Assert.Equal(75f, first.Health);
@@ -73,6 +75,14 @@ public class PlayerTests
         Touch(first, EnemyType.Boss);
         Assert.Equal("DEAD", Game.Label(panel, "hpLabel"));
         Assert.True(Ritual.EnvironmentController.GameInSession);
+        float chaserX = chaser.transform.position.x;
+        Game.Run(10);
+        Assert.True(chaser.transform.position.x > chaserX);
+        for (int i = 0; i < 8; i++)
+        {
+            Game.CompleteRitual();
+            Assert.Equal(Game.Player(1), Ritual.EnvironmentController.NextRitualPerformer);
+        }
 
         Touch(Game.Player(1), EnemyType.Boss);
         Game.Run(26);
