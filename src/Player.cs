@@ -67,7 +67,7 @@ public class Player : MonoBehaviour
     public float HealthPercentage
     {
         // 1.0 at full health; it falls below 0 once damage exceeds the remaining health.
-        get { return (float)this.health / InitialHealth; }
+        get { return this.health / InitialHealth; }
     }
 
     public bool Alive
