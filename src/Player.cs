@@ -86,7 +86,7 @@ public class Player : MonoBehaviour
     {
         // Faces the player toward Vector3.back at start. The 90 - atan2 form turns an x/z
         // direction into a Unity yaw.
-        this.transform.rotation = Quaternion.Euler(0f, 90f - Mathf.Atan2(Vector3.back.z, Vector3.back.x) * 180 / Mathf.PI, 0f);
+        this.transform.rotation = Quaternion.Euler(0f, 90f - Mathf.Atan2(Vector3.back.z, Vector3.back.x) * Mathf.Rad2Deg, 0f);
     }
 
     private void Update()
@@ -105,7 +105,7 @@ public class Player : MonoBehaviour
                     // A centred stick keeps the last aim instead of snapping to a default.
                     if (rightStickRotation != Vector3.zero)
                     {
-                        this.transform.rotation = Quaternion.Euler(0f, 90f - Mathf.Atan2(rightStickRotation.z, rightStickRotation.x) * 180 / Mathf.PI, 0f);
+                        this.transform.rotation = Quaternion.Euler(0f, 90f - Mathf.Atan2(rightStickRotation.z, rightStickRotation.x) * Mathf.Rad2Deg, 0f);
                     }
 
                     // The performer cannot fire while standing on the active platform, so the
@@ -153,7 +153,7 @@ public class Player : MonoBehaviour
                     // Aims from the player's screen position toward the cursor, so it depends on
                     // the environment camera.
                     Vector3 mouseRotation = Input.mousePosition - Ritual.EnvironmentData.EnvironmentCamera.WorldToScreenPoint(this.transform.position);
-                    this.transform.rotation = Quaternion.Euler(0f, 90f - Mathf.Atan2(mouseRotation.y, mouseRotation.x) * 180 / Mathf.PI, 0f);
+                    this.transform.rotation = Quaternion.Euler(0f, 90f - Mathf.Atan2(mouseRotation.y, mouseRotation.x) * Mathf.Rad2Deg, 0f);
 
                     if (!Ritual.EnvironmentController.PlayerInRitualPlatform || this != Ritual.EnvironmentController.NextRitualPerformer)
                     {

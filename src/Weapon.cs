@@ -45,7 +45,7 @@ public class Weapon : MonoBehaviour
 
         // The yaw that Quaternion.Euler(0, yaw, 0) turns forward by
         Vector3 facing = shooter.transform.forward;
-        float facingAngle = Mathf.Atan2(facing.x, facing.z) * 180 / Mathf.PI;
+        float facingAngle = Mathf.Atan2(facing.x, facing.z) * Mathf.Rad2Deg;
         float damage = stats.Damage * (1 + LevelDamageBonus * (this.level - 1));
         for (int i = 0; i < stats.BulletsPerShot; i++)
         {

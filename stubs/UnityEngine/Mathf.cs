@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float PI = System.MathF.PI;
+        public const float Rad2Deg = 180f / System.MathF.PI;
 
         public static int Min(int a, int b)
         {

@@ -38,6 +38,6 @@ public class WeaponTests
 
     private static float Yaw(Vector3 facing)
     {
-        return System.MathF.Round(Mathf.Atan2(facing.x, facing.z) * 180 / Mathf.PI, 1);
+        return System.MathF.Round(Mathf.Atan2(facing.x, facing.z) * Mathf.Rad2Deg, 1);
     }
 }
