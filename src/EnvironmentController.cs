@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-[SerializeField]
 public class EnvironmentController : MonoBehaviour
 {
     /// <summary>
